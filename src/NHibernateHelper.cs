@@ -16,7 +16,7 @@ namespace NHibernateDemo.WebUI
         /// </summary>
         static NHibernateHelper()
         {
-            string path = HttpContext.Current.Server.MapPath("~/MSSQL.cfg.xml");
+            string path = HttpRuntime.AppDomainAppPath + "MSSQL.cfg.xml";
             sessionFactory = new Configuration().Configure(path).BuildSessionFactory();
         }
 
