@@ -81,8 +81,7 @@ namespace NHibernateDemo.WebUI.Tests
         {
             string first = NewName(), second = NewName();
             await Add(first, "p1");
-            await Add(second, "p2");
-            string page = await Open();
+            string page = await Add(second, "p2");
             Assert.Equal("p1", Row(page, first).Groups["pwd"].Value);
             Assert.Equal("p2", Row(page, second).Groups["pwd"].Value);
             Assert.NotEqual(Row(page, first).Groups["id"].Value, Row(page, second).Groups["id"].Value);
