@@ -49,6 +49,10 @@ namespace NHibernateDemo.WebUI
                 Button btnDel = e.CommandSource as Button;
                 int id = Convert.ToInt32(btnDel.CommandArgument);
                 User user = userDal.GetUserById(id);
+                if (user == null)
+                {
+                    return;
+                }
                 txtName.Text = user.Name;
                 txtPwd.Text = user.Pwd;
                 hdfId.Value = user.Id.ToString();
@@ -58,6 +62,10 @@ namespace NHibernateDemo.WebUI
 
         protected void btnUpdate_Click(object sender, EventArgs e)
         {
+            if (string.IsNullOrEmpty(hdfId.Value))
+            {
+                return;
+            }
             User user = new User()
             {
                 Name = txtName.Text,

@@ -113,6 +113,8 @@ namespace NHibernateDemo.WebUI.Tests
         {
             string name = NewName(), renamed = NewName();
             Match row = Row(await Add(name), name);
+            // 没有先选中一行就保存：什么也不改
+            Assert.DoesNotContain("alert('修改成功！')", await Post(await Open(), "btnUpdate", renamed, "new"));
             string form = await Post(await Open(), row.Groups["modify"].Value);
             Assert.Contains("alert('修改成功！')", await Post(form, "btnUpdate", renamed, "new"));
             string page = await Open();
