@@ -46,8 +46,8 @@ namespace NHibernateDemo.WebUI
             }
             else if (e.CommandName.Equals("Modify"))
             {
-                Button btnDel = e.CommandSource as Button;
-                int id = Convert.ToInt32(btnDel.CommandArgument);
+                Button btnModify = e.CommandSource as Button;
+                int id = Convert.ToInt32(btnModify.CommandArgument);
                 User user = userDal.GetUserById(id);
                 if (user == null)
                 {
