@@ -22,8 +22,7 @@ namespace NHibernateDemo.WebUI
 
         public static ISession GetCurrentSession()
         {
-            ISession session = sessionFactory.OpenSession();
-            return session;
+            return sessionFactory.OpenSession();
         }
 
         public static void CloseSessionFactory()
