@@ -33,11 +33,11 @@ namespace NHibernateDemo.WebUI
         {
         }
 
-        public User(int _id, string _name, string _pwd)
+        public User(int id, string name, string pwd)
         {
-            Id = _id;
-            Name = _name;
-            Pwd = _pwd;
+            Id = id;
+            Name = name;
+            Pwd = pwd;
         }
         #endregion
 
